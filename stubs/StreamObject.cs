@@ -3,6 +3,7 @@
 // come from the table's primary key, and every value is bound as a parameter.
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -249,7 +250,7 @@ namespace Dot.StreamObject
             }
             if (Writeable && _Transaction == null)
             {
-                _Transaction = _Connection.BeginTransaction(true);
+                _Transaction = _Connection.BeginTransaction(IsolationLevel.ReadCommitted);
             }
             SqliteCommand oCommand = new SqliteCommand(cSql, _Connection, _Transaction);
             foreach (KeyValuePair<string, object> oArg in oArgs)

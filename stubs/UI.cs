@@ -487,7 +487,12 @@ namespace Ixlelin.Framework.UI
             _ToolBar.Render(w);
             if (_Lookup != null) _Lookup.Render(w);
             foreach (XForm oForm in _Forms) oForm.Render(w, VIEW_STATUS_CODE ?? "");
-            foreach (WebCellsPanel oGrid in _Grids) oGrid.Render(w, oCaptions);
+            // The grid lists records: only a user with the ACCESS right on the screen sees it.
+            string cLOGON_ID = XLiveManagement.getInstance()[ZZLiveBlock].getValue("LOGON_ID");
+            if (new ZZDocsPermission { Trans = Trans }.AccessRight(UID_CODE, cLOGON_ID, "ACCESS"))
+            {
+                foreach (WebCellsPanel oGrid in _Grids) oGrid.Render(w, oCaptions);
+            }
             foreach (string cKey in XStatus.KEPT) Html.Hidden(w, cKey, WindowsStatus[cKey]);
             Html.Hidden(w, "IsPostBack", "YES");
             foreach (KeyValuePair<string, string> oValue in _Panels.SelectMany(p => p.Values)) Html.Hidden(w, WebPanels.PREFIX + oValue.Key, oValue.Value);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using Dot.StreamObject;
@@ -55,6 +57,32 @@ namespace UID08022A.Tests
             oAction.Process();
             oAction.Render(new HtmlTextWriter(HttpContext.Current.Response.Output));
             return oOutput.ToString();
+        }
+
+        /// <summary>A post-back of the shipped user's page with the event, the view status it leads to and the field values.</summary>
+        public string Post(string cEventArgs, string cEventStatus, string cFields)
+        {
+            return Page("ZZLiveBlock=LB0001&IsPostBack=YES&ZZEventArgs=" + Uri.EscapeDataString(cEventArgs)
+                + "&ZZEventStatus=" + cEventStatus + "&" + cFields);
+        }
+
+        /// <summary>The value a page shows in the named input.</summary>
+        public static string Field(string cPage, string cName)
+        {
+            Match oMatch = Regex.Match(cPage, "name=\"" + Regex.Escape(cName) + "\" value=\"([^\"]*)\"");
+            return oMatch.Success ? System.Web.HttpUtility.HtmlDecode(oMatch.Groups[1].Value) : null;
+        }
+
+        /// <summary>The exceptions a page shows, as "name: code value".</summary>
+        public static string[] Exceptions(string cPage)
+        {
+            return Regex.Matches(cPage, "<li>(.*?)</li>").Cast<Match>().Select(m => m.Groups[1].Value.Trim()).ToArray();
+        }
+
+        /// <summary>The receipt numbers the grid lists.</summary>
+        public static string[] Grid(string cPage)
+        {
+            return Regex.Matches(cPage, "</button></td><td>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
         }
 
         /// <summary>The model set up as UID08022AUI.Process sets it up, for the shipped user.</summary>
