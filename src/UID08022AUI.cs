@@ -107,7 +107,7 @@ namespace Ixlelin.UserPanel
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "REC_NO";
 
                     _UID08022AV.ZZPanels["UID08022A", "lookup"] = _UID08022AV.ZZLookup;
-                    _UID08022AV.ZZPanels["UID08022A", "column"] = _UID08022AV.ZZLookup;
+                    _UID08022AV.ZZPanels["UID08022A", "column"] = _UID08022AV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP")
