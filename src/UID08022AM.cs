@@ -266,7 +266,7 @@ namespace Ixlelin.UserPanel
                 if (objEntity001 != null)
                 {
                     Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objEntity001;
-                    if (m_GRNHDTMEntity.ODTP_STATUS == "C")
+                    if (m_GRNHDTMEntity.ODTP_STATUS == "Posted")
                     {
                         throw new LogisticException("REC_NO", "Posted", _Entity.REC_NO);
                     }
@@ -923,7 +923,7 @@ namespace Ixlelin.UserPanel
                 if (objEntity001 != null)
                 {
                     Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objEntity001;
-                    if (m_GRNHDTMEntity.ODTP_STATUS == "C")
+                    if (m_GRNHDTMEntity.ODTP_STATUS == "Posted")
                     {
                         throw new LogisticException("REC_NO", "Posted", _Entity.REC_NO);
                     }
@@ -1126,7 +1126,7 @@ namespace Ixlelin.UserPanel
                 if (objEntity001 != null)
                 {
                     Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objEntity001;
-                    if (m_GRNHDTMEntity.ODTP_STATUS == "C")
+                    if (m_GRNHDTMEntity.ODTP_STATUS == "Posted")
                     {
                         throw new LogisticException("REC_NO", "Posted", _Entity.REC_NO);
                     }

@@ -60,9 +60,9 @@ namespace UID08022A.Tests
         }
 
         /// <summary>A post-back of the shipped user's page with the event, the view status it leads to and the field values.</summary>
-        public string Post(string cEventArgs, string cEventStatus, string cFields)
+        public string Post(string cEventArgs, string cEventStatus, string cFields, string cLiveBlock = "LB0001")
         {
-            return Page("ZZLiveBlock=LB0001&IsPostBack=YES&ZZEventArgs=" + Uri.EscapeDataString(cEventArgs)
+            return Page("ZZLiveBlock=" + cLiveBlock + "&IsPostBack=YES&ZZEventArgs=" + Uri.EscapeDataString(cEventArgs)
                 + "&ZZEventStatus=" + cEventStatus + "&" + cFields);
         }
 
