@@ -293,12 +293,14 @@ namespace Ixlelin.UserPanel
             _XEventArgs.STATUS_CODE       = _UID08022AV.ZZVIEW_STATUS_CODE;
             _XEventArgs.Sender            = "UID08022A";
 
-            // No commit is made here; any writes by UserDefine depend on the transaction that
-            // Process closes.
+            // As in the other handlers, what UserDefine wrote is committed only when it reported
+            // no exceptions; a thrown exception makes Process roll it back.
             UID08022AE objRetEntry          = _UID08022AM.UserDefine(_XEventArgs, _UID08022AV.Entity);
 
             if (objRetEntry.Exceptions.Count == 0)
             {
+                this.Trans.Commit();
+
                 _UID08022AV.Entity              = objRetEntry;
                 _UID08022AV.ZZVIEW_STATUS_CODE  = _UID08022AV.ZZEventStatus;
                 _UID08022AV.ZZVIEW_STAGEU_CODE  = _UID08022AV.ZZEventStage;
