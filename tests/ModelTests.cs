@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Ixlelin.Framework.Business;
+using Ixlelin.Framework.Util;
 using Ixlelin.UserPanel;
 using Xunit;
 
@@ -52,6 +53,35 @@ namespace UID08022A.Tests
             Assert.Equal("Main warehouse", oFound.WH_NAME01);
             Assert.Equal("Globex Trading", oFound.VEN_NAME01);
             Assert.Equal(new DateTime(2026, 12, 1), oFound.TRANS_DATE);
+        }
+
+        [Fact]
+        public void SearchReturnsTheRowsTheFiltersMatchWithTheirKeys()
+        {
+            XEventArgs oArgs = new XEventArgs { Top = 10 };
+            oArgs.Data["T1"] = "GRNHDTM.VEN_CODE";
+            oArgs.Data["V1"] = "V001";
+            UID08022AE oFound = _Screen.Model().Search(oArgs, new UID08022AE());
+            Assert.Equal(new object[] { "GRN000001", "GRN000003" }, oFound.Wxf.Rows.Select(r => r["REC_NO"]));
+            Assert.Equal(ZZGeneral.Base64Encoder("REC_NO=GRN000001"), oFound.Wxf.Rows[0]["PK_DATA"]);
+            Assert.Equal("INV-1001", oFound.Wxf.Rows[0]["REFX_NO"]);
+            Assert.Equal(9, oFound.Wxf.Columns.Count);
+
+            oArgs.Data["T3"] = "GRNHDTM.ODTP_STATUS";
+            oArgs.Data["V3"] = "Posted";
+            Assert.Equal(new object[] { "GRN000003" }, _Screen.Model().Search(oArgs, new UID08022AE()).Wxf.Rows.Select(r => r["REC_NO"]));
+
+            oArgs.Data["V1"] = "V999";
+            Assert.Empty(_Screen.Model().Search(oArgs, new UID08022AE()).Wxf.Rows);
+        }
+
+        [Fact]
+        public void SearchReadsTopPlusOneRowsAndNeedsTheAccessRight()
+        {
+            Assert.Equal(2, _Screen.Model().Search(new XEventArgs { Top = 1 }, new UID08022AE()).Wxf.Rows.Count);
+            UID08022AE oRefused = _Screen.Model("NOBODY").Search(new XEventArgs { Top = 10 }, new UID08022AE());
+            Assert.Equal("NotAccessRight", oRefused.Exceptions.Single().Logistic);
+            Assert.Empty(oRefused.Wxf.Rows);
         }
     }
 }
