@@ -175,13 +175,21 @@ namespace Ixlelin.Framework
     /// <summary>Facts about a column; PK_COLUMN_BIT: the column is part of its table's primary key.</summary>
     public class ZZCOLUMN
     {
+        private readonly Dictionary<string, List<string>> _Keys = new Dictionary<string, List<string>>();
+
         public StreamContext Trans { get; set; }
         public bool PK_COLUMN_BIT { get; private set; }
 
+        /// <summary>Callers ask once per column of every row: a table's key is read once.</summary>
         public void getDefault(string cTable, string cColumn)
         {
-            PK_COLUMN_BIT = Trans.Query("SELECT 1 FROM pragma_table_info(@t) WHERE name = @c AND pk > 0",
-                new Dictionary<string, object> { { "@t", cTable }, { "@c", cColumn } }).Count > 0;
+            List<string> lstKeys;
+            if (!_Keys.TryGetValue(cTable, out lstKeys))
+            {
+                lstKeys = Trans.KeyColumns(cTable);
+                _Keys[cTable] = lstKeys;
+            }
+            PK_COLUMN_BIT = lstKeys.Contains(cColumn);
         }
     }
 

@@ -195,8 +195,7 @@ namespace Dot.StreamObject
                     oMap.Table = oMapping.TableName;
                     oMap.Columns.Add(new KeyValuePair<string, PropertyInfo>(oMapping.ColumnName, oProperty));
                 }
-                oMap.Keys = oContext.Query("SELECT name FROM pragma_table_info(@t) WHERE pk > 0 ORDER BY pk",
-                    new Dictionary<string, object> { { "@t", oMap.Table } }).Select(r => (string)r[0]).ToList();
+                oMap.Keys = oContext.KeyColumns(oMap.Table);
                 _Maps[oType] = oMap;
                 return oMap;
             }
@@ -267,6 +266,13 @@ namespace Dot.StreamObject
                 _Connection.Close();
                 _Connection = null;
             }
+        }
+
+        /// <summary>The columns of the table's primary key, in key order.</summary>
+        internal List<string> KeyColumns(string cTable)
+        {
+            return Query("SELECT name FROM pragma_table_info(@t) WHERE pk > 0 ORDER BY pk",
+                new Dictionary<string, object> { { "@t", cTable } }).Select(r => (string)r[0]).ToList();
         }
 
         internal List<object[]> Query(string cSql, IDictionary<string, object> oArgs)
