@@ -1300,6 +1300,7 @@ namespace Ixlelin.UserPanel
                 ZZTrace.Debug(ZFILE_NAME, "UID08021A_POSTED.....B");
             }
             ZZTrace.Debug(ZFILE_NAME, "UID08021A_POSTED.....");
+            _Entity.ODTP_STATUS = pEntity.ODTP_STATUS;
             return _Entity;
         }
 

@@ -25,7 +25,9 @@ namespace UID08022A.Tests
         [Fact]
         public void PostingRaisesThePurchaseOrderLinesAndRecordsStockReceipts()
         {
-            Assert.Empty(Screen.Exceptions(Post("GRN000001")));
+            string cPage = Post("GRN000001");
+            Assert.Empty(Screen.Exceptions(cPage));
+            Assert.Equal("Posted", Screen.Field(cPage, "Txt_GRNHDTM_ODTP_STATUS"));
             Assert.Equal("Posted", Value("SELECT ODTP_STATUS FROM GRNHDTM WHERE REC_NO = @0", "GRN000001"));
             Assert.Equal("14|86", Value("SELECT PO_REC_QTY || '|' || PO_BAL_QTY FROM PORDTLM WHERE PO_DT = @0", "PO0001-01"));
             Assert.Equal("5|45", Value("SELECT PO_REC_QTY || '|' || PO_BAL_QTY FROM PORDTLM WHERE PO_DT = @0", "PO0001-02"));
