@@ -1182,6 +1182,12 @@ namespace Ixlelin.UserPanel
         /// </summary>
         public UID08022AE UserDefine(XEventArgs cMethod, UID08022AE _Entity)
         {
+            if (_DocsPermission.AccessRight("UID08022A", ZZLOGON_ID, "UPDATE") == false)
+            {
+                _Entity.Exceptions.Add(new LogisticException("UID08022A", "NotUpdateRight", ""));
+                return _Entity;
+            }
+
             if (_Entity.REC_NO == "")
             {
                 throw new LogisticException("REC_NO", "DataMiss", "");

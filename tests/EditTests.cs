@@ -104,8 +104,9 @@ namespace UID08022A.Tests
             Assert.Equal(new[] { "UID08022A: NotAddnewRight" }, Screen.Exceptions(_Screen.Post("ADDNEW", "VIEW", NEW_RECEIPT, "LB0002")));
             Assert.Equal(new[] { "UID08022A: NotUpdateRight" }, Screen.Exceptions(_Screen.Post("UPDATE", "VIEW", RECEIPT_1 + "&Txt_GRNHDTM_REFX_NO=X", "LB0002")));
             Assert.Equal(new[] { "UID08022A: NotDeleteRight" }, Screen.Exceptions(_Screen.Post("DELETE", "VIEW", RECEIPT_1, "LB0002")));
+            Assert.Equal(new[] { "UID08022A: NotUpdateRight" }, Screen.Exceptions(_Screen.Post("USERDEF/POST", "VIEW", RECEIPT_1, "LB0002")));
             Assert.Equal(3, Count("SELECT COUNT(*) FROM GRNHDTM"));
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM GRNHDTM WHERE REFX_NO = @0", "INV-1001"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM GRNHDTM WHERE REFX_NO = @0 AND ODTP_STATUS = 'Draft'", "INV-1001"));
             Assert.DoesNotContain("Security code 1", _Screen.Post("RETRIEVE", "VIEW", RECEIPT_1, "LB0002"));
         }
 
