@@ -951,6 +951,7 @@ namespace Ixlelin.UserPanel
             objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
             objCondition = objRetrieveEntity.NewCondition();
             objCondition.Equals("REC_NO", _Entity.REC_NO);
+            _DataPermission.TABLE_NAME = "GRNHDTM";
             _DataPermission.UpdateCondition(objCondition);
             Dot.StreamObject.EntityObject objEntity = Trans.RetrieveEntity(objRetrieveEntity);
 

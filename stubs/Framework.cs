@@ -51,11 +51,11 @@ namespace Ixlelin.Framework
 
         /// <summary>
         /// Narrows the condition to the rows whose ZSECURITY_CODE1..6 equal the user's codes on
-        /// the condition's own table; adds nothing where the user has no rights recorded.
+        /// TABLE_NAME; adds nothing where the user has no rights recorded.
         /// </summary>
         public void AccessCondition(Condition oCondition)
         {
-            VContexts oRights = Rights(oCondition.Table);
+            VContexts oRights = Rights(TABLE_NAME);
             for (int i = 1; i <= 6; i++)
             {
                 string cCode = oRights.getValue("SECURITY_CODE" + i);

@@ -50,8 +50,6 @@ namespace Dot.StreamObject
         public CriteriaRetrieve(Type oEntityType)
         {
             EntityType = oEntityType;
-            Root.Table = oEntityType.GetProperties().Select(p => p.GetCustomAttribute<AttributeMapping>())
-                .Where(m => m != null).Select(m => m.TableName).FirstOrDefault();
         }
 
         /// <summary>0 means no limit.</summary>
@@ -77,9 +75,6 @@ namespace Dot.StreamObject
         private readonly List<KeyValuePair<string, object>> _Terms = new List<KeyValuePair<string, object>>();
         private readonly List<Condition> _Conditions = new List<Condition>();
 
-        /// <summary>The table the condition's columns belong to.</summary>
-        internal string Table;
-
         public void Equals(string cColumn, object oValue)
         {
             _Terms.Add(new KeyValuePair<string, object>(Sql.Quote(cColumn) + " = ?", oValue));
@@ -104,7 +99,7 @@ namespace Dot.StreamObject
 
         public Condition NewCondition()
         {
-            Condition oCondition = new Condition { Table = Table };
+            Condition oCondition = new Condition();
             _Conditions.Add(oCondition);
             return oCondition;
         }
