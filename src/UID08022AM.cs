@@ -401,7 +401,7 @@ namespace Ixlelin.UserPanel
             // ACCORDING TO QID_CODE , CONFIGURATION ATTRIBUTEMAPPING, CHANGE Restrict LIKE ORACLE , SQLITE
             QueryRows objQueryRows = new QueryRows(Trans);
             objQueryRows.CommandText = UID08022Q.SQLStatement;
-            objQueryRows.Top = 10;
+            objQueryRows.Top = objQuery.Restrict;
             objQueryRows.Open();
 
             // READ ONE ROW RECORD

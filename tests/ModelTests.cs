@@ -78,7 +78,10 @@ namespace UID08022A.Tests
         [Fact]
         public void SearchReadsTopPlusOneRowsAndNeedsTheAccessRight()
         {
+            _Screen.Sql("WITH RECURSIVE n(i) AS (SELECT 10 UNION ALL SELECT i + 1 FROM n WHERE i < 19)"
+                + " INSERT INTO GRNHDTM (REC_NO) SELECT @0 || i FROM n", "GRN0000");
             Assert.Equal(2, _Screen.Model().Search(new XEventArgs { Top = 1 }, new UID08022AE()).Wxf.Rows.Count);
+            Assert.Equal(13, _Screen.Model().Search(new XEventArgs { Top = 20 }, new UID08022AE()).Wxf.Rows.Count);
             UID08022AE oRefused = _Screen.Model("NOBODY").Search(new XEventArgs { Top = 10 }, new UID08022AE());
             Assert.Equal("NotAccessRight", oRefused.Exceptions.Single().Logistic);
             Assert.Empty(oRefused.Wxf.Rows);
