@@ -160,10 +160,10 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    Ixlelin.Entity.TRANCDMEntity objCOMPTMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.TRANCDMEntity objTRANCDMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
+                    if (objTRANCDMEntity.Verified)
                     {
-                        _Entity.TRANS_CODE = objCOMPTMEntity.TRANS_CODE;
+                        _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
                     }
                     else
                     {
@@ -187,10 +187,10 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    Ixlelin.Entity.WHCDTBMEntity objCOMPTMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.WHCDTBMEntity objWHCDTBMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
+                    if (objWHCDTBMEntity.Verified)
                     {
-                        _Entity.WH_CODE = objCOMPTMEntity.WH_CODE;
+                        _Entity.WH_CODE = objWHCDTBMEntity.WH_CODE;
                     }
                     else
                     {
@@ -215,10 +215,10 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    Ixlelin.Entity.ZUODTPTMEntity objCOMPTMEntity = (Ixlelin.Entity.ZUODTPTMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.ZUODTPTMEntity objZUODTPTMEntity = (Ixlelin.Entity.ZUODTPTMEntity)objEntityContainer[0];
+                    if (objZUODTPTMEntity.Verified)
                     {
-                        _Entity.ODTP_CODE = objCOMPTMEntity.ODTP_CODE;
+                        _Entity.ODTP_CODE = objZUODTPTMEntity.ODTP_CODE;
                     }
                     else
                     {
@@ -244,10 +244,10 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    Ixlelin.Entity.VENRTBMEntity objCOMPTMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.VENRTBMEntity objVENRTBMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
+                    if (objVENRTBMEntity.Verified)
                     {
-                        _Entity.VEN_CODE = objCOMPTMEntity.VEN_CODE;
+                        _Entity.VEN_CODE = objVENRTBMEntity.VEN_CODE;
                     }
                     else
                     {
@@ -332,13 +332,13 @@ namespace Ixlelin.UserPanel
                 ZZTrace.Debug(ZFILE_NAME, "TRANCDM" + objEntityContainer.Count);
                 if (objEntityContainer.Count > 0)
                 {
-                    Ixlelin.Entity.TRANCDMEntity objCOMPTMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.TRANCDMEntity objTRANCDMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
+                    if (objTRANCDMEntity.Verified)
                     {
 
-                        _Entity.TRANS_CODE = objCOMPTMEntity.TRANS_CODE;
-                        _Entity.TRANS_CODE = objCOMPTMEntity.TRANS_CODE;
-                        _Entity.WH_CODE = objCOMPTMEntity.WH_CODE;
+                        _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
+                        _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
+                        _Entity.WH_CODE = objTRANCDMEntity.WH_CODE;
 
                     }
                     else
@@ -560,37 +560,37 @@ namespace Ixlelin.UserPanel
                     break;
             }
             _DataPermission.AccessCondition(objCondition);
-            List<Ixlelin.Entity.GRNHDTMEntity> objAPRFHDTMEntity = Trans.RetrieveEntitys<Ixlelin.Entity.GRNHDTMEntity>(objRetrieveEntity);
-            ZZTrace.Debug(ZFILE_NAME, "...123456...[" + objAPRFHDTMEntity.Count);
-            if (objAPRFHDTMEntity.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
+            List<Ixlelin.Entity.GRNHDTMEntity> lstGRNHDTMEntitys = Trans.RetrieveEntitys<Ixlelin.Entity.GRNHDTMEntity>(objRetrieveEntity);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...[" + lstGRNHDTMEntitys.Count);
+            if (lstGRNHDTMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
             {
                 _Entity.Exceptions.Add(new LogisticException("REC_NO", "DataEOF", "DataEOF"));
                 return _Entity;
             }
-            else if (objAPRFHDTMEntity.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
+            else if (lstGRNHDTMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
             {
                 _Entity.Exceptions.Add(new LogisticException("REC_NO", "DataBOF", "DataBOF"));
                 return _Entity;
             }
-            else if (objAPRFHDTMEntity.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST"))
+            else if (lstGRNHDTMEntitys.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST"))
             {
                 _Entity.Exceptions.Add(new LogisticException("REC_NO", "DataBlank", "DataBlank"));
                 return _Entity;
             }
-            else if (objAPRFHDTMEntity.Count == 0 && objEventArgs.UDEF_CODE == "LOOKUP")
+            else if (lstGRNHDTMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "LOOKUP")
             {
             }
-            else if (objAPRFHDTMEntity.Count == 0 && objEventArgs.UDEF_CODE == "ACTIVETAB")
+            else if (lstGRNHDTMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "ACTIVETAB")
             {
                 return _Entity;
             }
-            else if (objAPRFHDTMEntity.Count == 0)
+            else if (lstGRNHDTMEntitys.Count == 0)
             {
                 if (objEventArgs.UDEF_CODE == "CANCEL") _Entity.DATA_STATUS_CODE = "Verified";
             }
             else
             {
-                Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = objAPRFHDTMEntity[0];
+                Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = lstGRNHDTMEntitys[0];
 
                 ZZTrace.IXLELIN_DEBUG_LOG = true;
                 _Entity.REC_NO = m_GRNHDTMEntity.REC_NO;
@@ -631,12 +631,12 @@ namespace Ixlelin.UserPanel
                     ZZTrace.Debug(ZFILE_NAME, "TRANCDM" + objEntityContainer.Count);
                     if (objEntityContainer.Count > 0)
                     {
-                        Ixlelin.Entity.TRANCDMEntity objCOMPTMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
-                        if (objCOMPTMEntity.Verified)
+                        Ixlelin.Entity.TRANCDMEntity objTRANCDMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
+                        if (objTRANCDMEntity.Verified)
                         {
 
-                            _Entity.TRANS_CODE = objCOMPTMEntity.TRANS_CODE;
-                            _Entity.TRANS_NAME01 = objCOMPTMEntity.TRANS_NAME01;
+                            _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
+                            _Entity.TRANS_NAME01 = objTRANCDMEntity.TRANS_NAME01;
 
                         }
                         else
@@ -661,12 +661,12 @@ namespace Ixlelin.UserPanel
                     ZZTrace.Debug(ZFILE_NAME, "WHCDTBM" + objEntityContainer.Count);
                     if (objEntityContainer.Count > 0)
                     {
-                        Ixlelin.Entity.WHCDTBMEntity objCOMPTMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
-                        if (objCOMPTMEntity.Verified)
+                        Ixlelin.Entity.WHCDTBMEntity objWHCDTBMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
+                        if (objWHCDTBMEntity.Verified)
                         {
 
-                            _Entity.WH_CODE = objCOMPTMEntity.WH_CODE;
-                            _Entity.WH_NAME01 = objCOMPTMEntity.WH_NAME01;
+                            _Entity.WH_CODE = objWHCDTBMEntity.WH_CODE;
+                            _Entity.WH_NAME01 = objWHCDTBMEntity.WH_NAME01;
 
                         }
                         else
@@ -691,12 +691,12 @@ namespace Ixlelin.UserPanel
                     ZZTrace.Debug(ZFILE_NAME, "VENRTBM" + objEntityContainer.Count);
                     if (objEntityContainer.Count > 0)
                     {
-                        Ixlelin.Entity.VENRTBMEntity objCOMPTMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
-                        if (objCOMPTMEntity.Verified)
+                        Ixlelin.Entity.VENRTBMEntity objVENRTBMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
+                        if (objVENRTBMEntity.Verified)
                         {
 
-                            _Entity.VEN_CODE = objCOMPTMEntity.VEN_CODE;
-                            _Entity.VEN_NAME01 = objCOMPTMEntity.VEN_NAME01;
+                            _Entity.VEN_CODE = objVENRTBMEntity.VEN_CODE;
+                            _Entity.VEN_NAME01 = objVENRTBMEntity.VEN_NAME01;
 
                         }
                         else
@@ -818,12 +818,12 @@ namespace Ixlelin.UserPanel
                 ZZTrace.Debug(ZFILE_NAME, "TRANCDM" + objEntityContainer.Count);
                 if (objEntityContainer.Count > 0)
                 {
-                    Ixlelin.Entity.TRANCDMEntity objCOMPTMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.TRANCDMEntity objTRANCDMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
+                    if (objTRANCDMEntity.Verified)
                     {
 
-                        _Entity.TRANS_CODE = objCOMPTMEntity.TRANS_CODE;
-                        _Entity.TRANS_NAME01 = objCOMPTMEntity.TRANS_NAME01;
+                        _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
+                        _Entity.TRANS_NAME01 = objTRANCDMEntity.TRANS_NAME01;
 
                     }
                     else
@@ -848,12 +848,12 @@ namespace Ixlelin.UserPanel
                 ZZTrace.Debug(ZFILE_NAME, "WHCDTBM" + objEntityContainer.Count);
                 if (objEntityContainer.Count > 0)
                 {
-                    Ixlelin.Entity.WHCDTBMEntity objCOMPTMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.WHCDTBMEntity objWHCDTBMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
+                    if (objWHCDTBMEntity.Verified)
                     {
 
-                        _Entity.WH_CODE = objCOMPTMEntity.WH_CODE;
-                        _Entity.WH_NAME01 = objCOMPTMEntity.WH_NAME01;
+                        _Entity.WH_CODE = objWHCDTBMEntity.WH_CODE;
+                        _Entity.WH_NAME01 = objWHCDTBMEntity.WH_NAME01;
 
                     }
                     else
@@ -878,12 +878,12 @@ namespace Ixlelin.UserPanel
                 ZZTrace.Debug(ZFILE_NAME, "VENRTBM" + objEntityContainer.Count);
                 if (objEntityContainer.Count > 0)
                 {
-                    Ixlelin.Entity.VENRTBMEntity objCOMPTMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
-                    if (objCOMPTMEntity.Verified)
+                    Ixlelin.Entity.VENRTBMEntity objVENRTBMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
+                    if (objVENRTBMEntity.Verified)
                     {
 
-                        _Entity.VEN_CODE = objCOMPTMEntity.VEN_CODE;
-                        _Entity.VEN_NAME01 = objCOMPTMEntity.VEN_NAME01;
+                        _Entity.VEN_CODE = objVENRTBMEntity.VEN_CODE;
+                        _Entity.VEN_NAME01 = objVENRTBMEntity.VEN_NAME01;
 
                     }
                     else
@@ -991,12 +991,12 @@ namespace Ixlelin.UserPanel
                         ZZTrace.Debug(ZFILE_NAME, "TRANCDM" + objEntityContainer.Count);
                         if (objEntityContainer.Count > 0)
                         {
-                            Ixlelin.Entity.TRANCDMEntity objCOMPTMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
-                            if (objCOMPTMEntity.Verified)
+                            Ixlelin.Entity.TRANCDMEntity objTRANCDMEntity = (Ixlelin.Entity.TRANCDMEntity)objEntityContainer[0];
+                            if (objTRANCDMEntity.Verified)
                             {
 
-                                _Entity.TRANS_CODE = objCOMPTMEntity.TRANS_CODE;
-                                _Entity.TRANS_NAME01 = objCOMPTMEntity.TRANS_NAME01;
+                                _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
+                                _Entity.TRANS_NAME01 = objTRANCDMEntity.TRANS_NAME01;
 
                             }
                             else
@@ -1021,12 +1021,12 @@ namespace Ixlelin.UserPanel
                         ZZTrace.Debug(ZFILE_NAME, "WHCDTBM" + objEntityContainer.Count);
                         if (objEntityContainer.Count > 0)
                         {
-                            Ixlelin.Entity.WHCDTBMEntity objCOMPTMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
-                            if (objCOMPTMEntity.Verified)
+                            Ixlelin.Entity.WHCDTBMEntity objWHCDTBMEntity = (Ixlelin.Entity.WHCDTBMEntity)objEntityContainer[0];
+                            if (objWHCDTBMEntity.Verified)
                             {
 
-                                _Entity.WH_CODE = objCOMPTMEntity.WH_CODE;
-                                _Entity.WH_NAME01 = objCOMPTMEntity.WH_NAME01;
+                                _Entity.WH_CODE = objWHCDTBMEntity.WH_CODE;
+                                _Entity.WH_NAME01 = objWHCDTBMEntity.WH_NAME01;
 
                             }
                             else
@@ -1051,12 +1051,12 @@ namespace Ixlelin.UserPanel
                         ZZTrace.Debug(ZFILE_NAME, "VENRTBM" + objEntityContainer.Count);
                         if (objEntityContainer.Count > 0)
                         {
-                            Ixlelin.Entity.VENRTBMEntity objCOMPTMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
-                            if (objCOMPTMEntity.Verified)
+                            Ixlelin.Entity.VENRTBMEntity objVENRTBMEntity = (Ixlelin.Entity.VENRTBMEntity)objEntityContainer[0];
+                            if (objVENRTBMEntity.Verified)
                             {
 
-                                _Entity.VEN_CODE = objCOMPTMEntity.VEN_CODE;
-                                _Entity.VEN_NAME01 = objCOMPTMEntity.VEN_NAME01;
+                                _Entity.VEN_CODE = objVENRTBMEntity.VEN_CODE;
+                                _Entity.VEN_NAME01 = objVENRTBMEntity.VEN_NAME01;
 
                             }
                             else
