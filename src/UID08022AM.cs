@@ -259,13 +259,13 @@ namespace Ixlelin.UserPanel
 
             if (_Entity.ATVT_CODE != "ADDNEW")
             {
-                Dot.StreamObject.CriteriaRetrieve objRetrieveEntity001 = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
-                objCondition = objRetrieveEntity001.NewCondition();
+                Dot.StreamObject.CriteriaRetrieve objRetrieveGRNHDTM = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
+                objCondition = objRetrieveGRNHDTM.NewCondition();
                 objCondition.Equals("REC_NO", _Entity.REC_NO);
-                Dot.StreamObject.EntityObject objEntity001 = Trans.RetrieveEntity(objRetrieveEntity001);
-                if (objEntity001 != null)
+                Dot.StreamObject.EntityObject objGRNHDTM = Trans.RetrieveEntity(objRetrieveGRNHDTM);
+                if (objGRNHDTM != null)
                 {
-                    Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objEntity001;
+                    Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objGRNHDTM;
                     if (m_GRNHDTMEntity.ODTP_STATUS == "Posted")
                     {
                         throw new LogisticException("REC_NO", "Posted", _Entity.REC_NO);
@@ -287,15 +287,15 @@ namespace Ixlelin.UserPanel
         /// </summary>
         public List<UID08022AE> Verify(List<UID08022AE> _Entitys)
         {
-            List<UID08022AE> _Entitys1 = new List<UID08022AE>();
+            List<UID08022AE> _VerifiedEntitys = new List<UID08022AE>();
 
             foreach (UID08022AE _Entity in _Entitys)
             {
-                _Entitys1.Add(Verify(_Entity));
+                _VerifiedEntitys.Add(Verify(_Entity));
             }
 
             // RETURN ENTITY LIST
-            return _Entitys1;
+            return _VerifiedEntitys;
         }
 
         /// <summary>
@@ -360,15 +360,15 @@ namespace Ixlelin.UserPanel
         public List<UID08022AE> Default(List<UID08022AE> _Entitys)
         {
             // ACCORDING TO ZZLOGON_ID FROM USERMANUAL IN TABLE, RETURN DEFAULT ENTITY
-            List<UID08022AE> _Entitys1 = new List<UID08022AE>();
+            List<UID08022AE> _DefaultEntitys = new List<UID08022AE>();
 
             foreach (UID08022AE _Entity in _Entitys)
             {
-                _Entitys1.Add(Default(_Entity));
+                _DefaultEntitys.Add(Default(_Entity));
             }
 
             // RETURN DEFAULT ENTITY LIST
-            return _Entitys1;
+            return _DefaultEntitys;
         }
 
         /// <summary>
@@ -521,21 +521,21 @@ namespace Ixlelin.UserPanel
                     string LOOKUP_DATA = objEventArgs.Data["LOOKUP_DATA"];
 
                     LOOKUP_COLUMN_NAME = LOOKUP_COLUMN_NAME + ";";
-                    string[] arrlicCode = LOOKUP_COLUMN_NAME.Split(';');
+                    string[] arrColumnNames = LOOKUP_COLUMN_NAME.Split(';');
 
-                    for (int j = 0; j < arrlicCode.Length; j++)
+                    for (int j = 0; j < arrColumnNames.Length; j++)
                     {
-                        string LOOKUP_COLUMN_NAME1 = arrlicCode[j];
+                        string LOOKUP_COLUMN = arrColumnNames[j];
 
                         // COLUMN NO ARGUMENT , COL NO ARGUMENT
                         if (objEventArgs.Data.Count > 1)
                         {
-                            Dot.StreamObject.Condition objCOND1 = objCondition.NewCondition();
-                            objCOND1.Expression(LOOKUP_COLUMN_NAME1, LOOKUP_DATA);
+                            Dot.StreamObject.Condition objOrCondition = objCondition.NewCondition();
+                            objOrCondition.Expression(LOOKUP_COLUMN, LOOKUP_DATA);
                         }
                         else
                         {
-                            objCondition.Expression(LOOKUP_COLUMN_NAME1, LOOKUP_DATA);
+                            objCondition.Expression(LOOKUP_COLUMN, LOOKUP_DATA);
                         }
                     }
                     objRetrieveEntity.OrderBy("REC_NO", m_ZZOrderByAsc);
@@ -916,13 +916,13 @@ namespace Ixlelin.UserPanel
 
             if (_Entity.ATVT_CODE != "ADDNEW")
             {
-                Dot.StreamObject.CriteriaRetrieve objRetrieveEntity001 = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
-                objCondition = objRetrieveEntity001.NewCondition();
+                Dot.StreamObject.CriteriaRetrieve objRetrieveGRNHDTM = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
+                objCondition = objRetrieveGRNHDTM.NewCondition();
                 objCondition.Equals("REC_NO", _Entity.REC_NO);
-                Dot.StreamObject.EntityObject objEntity001 = Trans.RetrieveEntity(objRetrieveEntity001);
-                if (objEntity001 != null)
+                Dot.StreamObject.EntityObject objGRNHDTM = Trans.RetrieveEntity(objRetrieveGRNHDTM);
+                if (objGRNHDTM != null)
                 {
-                    Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objEntity001;
+                    Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objGRNHDTM;
                     if (m_GRNHDTMEntity.ODTP_STATUS == "Posted")
                     {
                         throw new LogisticException("REC_NO", "Posted", _Entity.REC_NO);
@@ -1120,13 +1120,13 @@ namespace Ixlelin.UserPanel
 
             if (_Entity.ATVT_CODE != "ADDNEW")
             {
-                Dot.StreamObject.CriteriaRetrieve objRetrieveEntity001 = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
-                objCondition = objRetrieveEntity001.NewCondition();
+                Dot.StreamObject.CriteriaRetrieve objRetrieveGRNHDTM = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
+                objCondition = objRetrieveGRNHDTM.NewCondition();
                 objCondition.Equals("REC_NO", _Entity.REC_NO);
-                Dot.StreamObject.EntityObject objEntity001 = Trans.RetrieveEntity(objRetrieveEntity001);
-                if (objEntity001 != null)
+                Dot.StreamObject.EntityObject objGRNHDTM = Trans.RetrieveEntity(objRetrieveGRNHDTM);
+                if (objGRNHDTM != null)
                 {
-                    Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objEntity001;
+                    Ixlelin.Entity.GRNHDTMEntity m_GRNHDTMEntity = (Ixlelin.Entity.GRNHDTMEntity)objGRNHDTM;
                     if (m_GRNHDTMEntity.ODTP_STATUS == "Posted")
                     {
                         throw new LogisticException("REC_NO", "Posted", _Entity.REC_NO);
@@ -1152,10 +1152,10 @@ namespace Ixlelin.UserPanel
                 {
                     Trans.DeleteEntity(objEntity);
 
-                    Dot.StreamObject.CriteriaRetrieve objCR1 = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNDTLMEntity));
-                    objCondition = objCR1.NewCondition();
+                    Dot.StreamObject.CriteriaRetrieve objRetrieveGRNDTLM = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNDTLMEntity));
+                    objCondition = objRetrieveGRNDTLM.NewCondition();
                     objCondition.Equals("REC_NO", _Entity.REC_NO);
-                    List<EntityObject> m_oEntitys = Trans.RetrieveEntitys(objCR1);
+                    List<EntityObject> m_oEntitys = Trans.RetrieveEntitys(objRetrieveGRNDTLM);
 
                     for (int i = 0; i < m_oEntitys.Count; i++)
                     {
@@ -1181,7 +1181,7 @@ namespace Ixlelin.UserPanel
         /// <summary>
         /// POST RECORD : UPDATE PO RECEIVED QTY AND ADD STOCK TRANSACTION PER DETAIL
         /// </summary>
-        public UID08022AE UserDefine(XEventArgs cMethod, UID08022AE _Entity)
+        public UID08022AE UserDefine(XEventArgs objEventArgs, UID08022AE _Entity)
         {
             if (_DocsPermission.AccessRight("UID08022A", ZZLOGON_ID, "UPDATE") == false)
             {
@@ -1215,27 +1215,27 @@ namespace Ixlelin.UserPanel
 
             Trans.SaveChanges(pEntity);
 
-            Dot.StreamObject.CriteriaRetrieve pCriteriaRetrieve1 = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNDTLMEntity));
-            pCondition = pCriteriaRetrieve1.NewCondition();
+            Dot.StreamObject.CriteriaRetrieve pCriteriaRetrieveGRNDTLM = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNDTLMEntity));
+            pCondition = pCriteriaRetrieveGRNDTLM.NewCondition();
             pCondition.Equals("REC_NO", _Entity.REC_NO);
-            List<EntityObject> m_GRNDTLMEntity = Trans.RetrieveEntitys(pCriteriaRetrieve1);
+            List<EntityObject> lstGRNDTLMEntitys = Trans.RetrieveEntitys(pCriteriaRetrieveGRNDTLM);
 
             ZZTrace.Debug(ZFILE_NAME, "UID08021A_POSTED.....11");
 
-            for (int i = 0; i < m_GRNDTLMEntity.Count; i++)
+            for (int i = 0; i < lstGRNDTLMEntitys.Count; i++)
             {
-                Ixlelin.Entity.GRNDTLMEntity m_GRNDTLMEntity1 = (Ixlelin.Entity.GRNDTLMEntity)m_GRNDTLMEntity[i];
+                Ixlelin.Entity.GRNDTLMEntity m_GRNDTLMEntity = (Ixlelin.Entity.GRNDTLMEntity)lstGRNDTLMEntitys[i];
                 ZZTrace.Debug(ZFILE_NAME, "UID08021A_POSTED.....2");
-                ZZTrace.Debug(ZFILE_NAME, m_GRNDTLMEntity1.REC_DT);
+                ZZTrace.Debug(ZFILE_NAME, m_GRNDTLMEntity.REC_DT);
 
-                Dot.StreamObject.CriteriaRetrieve objRetrieveEntity002 = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.TRANCDMEntity));
-                pCondition = objRetrieveEntity002.NewCondition();
+                Dot.StreamObject.CriteriaRetrieve objRetrieveTRANCDM = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.TRANCDMEntity));
+                pCondition = objRetrieveTRANCDM.NewCondition();
                 pCondition.Equals("TRANS_CODE", pEntity.TRANS_CODE);
-                Dot.StreamObject.EntityObject objEntity002 = Trans.RetrieveEntity(objRetrieveEntity002);
-                Ixlelin.Entity.TRANCDMEntity m_oEntity;
-                if (objEntity002 != null)
+                Dot.StreamObject.EntityObject objTRANCDM = Trans.RetrieveEntity(objRetrieveTRANCDM);
+                Ixlelin.Entity.TRANCDMEntity m_TRANCDMEntity;
+                if (objTRANCDM != null)
                 {
-                    m_oEntity = (Ixlelin.Entity.TRANCDMEntity)objEntity002;
+                    m_TRANCDMEntity = (Ixlelin.Entity.TRANCDMEntity)objTRANCDM;
                 }
                 else
                 {
@@ -1253,52 +1253,52 @@ namespace Ixlelin.UserPanel
                 objZZTRANTBM.TRANS_TP_CODE = "REC";
                 objZZTRANTBM.Trans = Trans;
                
-                objZZTRANTBM.BAT_DT = m_GRNDTLMEntity1.REC_DT;
-                objZZTRANTBM.BAT_NO = m_GRNDTLMEntity1.REC_NO;
+                objZZTRANTBM.BAT_DT = m_GRNDTLMEntity.REC_DT;
+                objZZTRANTBM.BAT_NO = m_GRNDTLMEntity.REC_NO;
 
-                objZZTRANTBM.TRANS_QTY = m_GRNDTLMEntity1.TRANS_QTY;
-                objZZTRANTBM.TRANS_QTY2 = m_GRNDTLMEntity1.TRANS_QTY2;
+                objZZTRANTBM.TRANS_QTY = m_GRNDTLMEntity.TRANS_QTY;
+                objZZTRANTBM.TRANS_QTY2 = m_GRNDTLMEntity.TRANS_QTY2;
 
-                objZZTRANTBM.CCY_CODE = m_GRNDTLMEntity1.CCY_CODE;
-                objZZTRANTBM.XCHG_RATE = m_GRNDTLMEntity1.XCHG_RATE;
-                objZZTRANTBM.UNIT_PRICE = m_GRNDTLMEntity1.UNIT_PRICE;
-                objZZTRANTBM.REFX_NO = m_GRNDTLMEntity1.REFX_NO;
+                objZZTRANTBM.CCY_CODE = m_GRNDTLMEntity.CCY_CODE;
+                objZZTRANTBM.XCHG_RATE = m_GRNDTLMEntity.XCHG_RATE;
+                objZZTRANTBM.UNIT_PRICE = m_GRNDTLMEntity.UNIT_PRICE;
+                objZZTRANTBM.REFX_NO = m_GRNDTLMEntity.REFX_NO;
 
-                objZZTRANTBM.TRANS_UDFX1 = m_GRNDTLMEntity1.TRANS_UDFX1;
-                objZZTRANTBM.TRANS_UDFX2 = m_GRNDTLMEntity1.TRANS_UDFX2;
-                objZZTRANTBM.TRANS_UDFX3 = m_GRNDTLMEntity1.TRANS_UDFX3;
-                objZZTRANTBM.TRANS_UDFX4 = m_GRNDTLMEntity1.TRANS_UDFX4;
-                objZZTRANTBM.TRANS_UDFX5 = m_GRNDTLMEntity1.TRANS_UDFX5;
-                objZZTRANTBM.TRANS_UDFX6 = m_GRNDTLMEntity1.TRANS_UDFX6;
+                objZZTRANTBM.TRANS_UDFX1 = m_GRNDTLMEntity.TRANS_UDFX1;
+                objZZTRANTBM.TRANS_UDFX2 = m_GRNDTLMEntity.TRANS_UDFX2;
+                objZZTRANTBM.TRANS_UDFX3 = m_GRNDTLMEntity.TRANS_UDFX3;
+                objZZTRANTBM.TRANS_UDFX4 = m_GRNDTLMEntity.TRANS_UDFX4;
+                objZZTRANTBM.TRANS_UDFX5 = m_GRNDTLMEntity.TRANS_UDFX5;
+                objZZTRANTBM.TRANS_UDFX6 = m_GRNDTLMEntity.TRANS_UDFX6;
 
-                objZZTRANTBM.ITEM_NO = m_GRNDTLMEntity1.ITEM_NO;
-                if (m_GRNDTLMEntity1.TRANS_QTY <= 0)
+                objZZTRANTBM.ITEM_NO = m_GRNDTLMEntity.ITEM_NO;
+                if (m_GRNDTLMEntity.TRANS_QTY <= 0)
                 {
-                    throw new LogisticException("TRANS_QTY", "Invalid", m_GRNDTLMEntity1.TRANS_QTY.ToString());
+                    throw new LogisticException("TRANS_QTY", "Invalid", m_GRNDTLMEntity.TRANS_QTY.ToString());
                 }
 
-                Dot.StreamObject.CriteriaRetrieve objRetrieveEntity003 = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.PORDTLMEntity));
-                pCondition = objRetrieveEntity003.NewCondition();
-                pCondition.Equals("PO_DT", m_GRNDTLMEntity1.TRANS_PO_DT);
-                Dot.StreamObject.EntityObject objEntity003 = Trans.RetrieveEntity(objRetrieveEntity003);
+                Dot.StreamObject.CriteriaRetrieve objRetrievePORDTLM = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.PORDTLMEntity));
+                pCondition = objRetrievePORDTLM.NewCondition();
+                pCondition.Equals("PO_DT", m_GRNDTLMEntity.TRANS_PO_DT);
+                Dot.StreamObject.EntityObject objPORDTLM = Trans.RetrieveEntity(objRetrievePORDTLM);
                 Ixlelin.Entity.PORDTLMEntity oPORDTLMEntity;
 
-                if (objEntity003 != null)
+                if (objPORDTLM != null)
                 {
-                    oPORDTLMEntity = (Ixlelin.Entity.PORDTLMEntity)objEntity003;
+                    oPORDTLMEntity = (Ixlelin.Entity.PORDTLMEntity)objPORDTLM;
 
-                    if ((oPORDTLMEntity.PO_REC_QTY - oPORDTLMEntity.PO_RTV_QTY + m_GRNDTLMEntity1.TRANS_QTY) > oPORDTLMEntity.PO_REQ_QTY)
+                    if ((oPORDTLMEntity.PO_REC_QTY - oPORDTLMEntity.PO_RTV_QTY + m_GRNDTLMEntity.TRANS_QTY) > oPORDTLMEntity.PO_REQ_QTY)
                     {
                         throw new LogisticException("TRANS_QTY", "OVER_REC", "");
                     }
-                    oPORDTLMEntity.PO_REC_QTY = oPORDTLMEntity.PO_REC_QTY + m_GRNDTLMEntity1.TRANS_QTY;
+                    oPORDTLMEntity.PO_REC_QTY = oPORDTLMEntity.PO_REC_QTY + m_GRNDTLMEntity.TRANS_QTY;
                     oPORDTLMEntity.PO_BAL_QTY = oPORDTLMEntity.PO_REQ_QTY - oPORDTLMEntity.PO_REC_QTY;
                     objZZTRANTBM.UNIT_PRICE = oPORDTLMEntity.PO_UNIT_PRICE;
                     Trans.SaveChanges(oPORDTLMEntity);
                 }
                 else
                 {
-                    throw new LogisticException("PO_DT", "DataNotFd", m_GRNDTLMEntity1.TRANS_PO_DT);
+                    throw new LogisticException("PO_DT", "DataNotFd", m_GRNDTLMEntity.TRANS_PO_DT);
                 }
                 ZZTrace.Debug(ZFILE_NAME, "UID08021A_POSTED.....A");
 
