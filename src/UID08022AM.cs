@@ -337,7 +337,6 @@ namespace Ixlelin.UserPanel
                     {
 
                         _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
-                        _Entity.TRANS_CODE = objTRANCDMEntity.TRANS_CODE;
                         _Entity.WH_CODE = objTRANCDMEntity.WH_CODE;
 
                     }
@@ -457,7 +456,6 @@ namespace Ixlelin.UserPanel
             }
 
             // USING EVENT ARGS RETRIEVE
-            List<UID08022AE> lstEntitys = new List<UID08022AE>();
             objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(Ixlelin.Entity.GRNHDTMEntity));
             objRetrieveEntity.Top = objEventArgs.Top;
             objCondition = objRetrieveEntity.NewCondition();
@@ -1159,8 +1157,7 @@ namespace Ixlelin.UserPanel
 
                     for (int i = 0; i < m_oEntitys.Count; i++)
                     {
-                        Ixlelin.Entity.GRNDTLMEntity m_oEntity = (Ixlelin.Entity.GRNDTLMEntity)m_oEntitys[i];
-                        Trans.DeleteEntity(m_oEntity);
+                        Trans.DeleteEntity(m_oEntitys[i]);
                     }
                 }
                 else

@@ -394,8 +394,6 @@ namespace Ixlelin.UserPanel
             // logon ID are read from it.
             _UID08022AV.OnInit(objHttpContext);
             this.DbName           = _UID08022AV.DbName;
-
-            this.DbName           = _UID08022AV.DbName;
             this.ZZEventArgs      = _UID08022AV.ZZEventArgs;
             this.ZZVIEW_STATUS_CODE = _UID08022AV.ZZVIEW_STATUS_CODE;
 

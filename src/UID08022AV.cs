@@ -673,7 +673,6 @@ namespace Ixlelin.UserPanel
             // The screen code caption is fixed text and is added without the access-right check.
             objGRNHDTM_XUID_CODE.Text = "UID08022A";
             oXForm.AuthObject(objGRNHDTM_XUID_CODE);
-            string _chCaption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
 
             // Dependencies are attached after every field, including custom ones, has been added,
             // and before the form is handed to the window.
