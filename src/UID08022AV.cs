@@ -812,16 +812,16 @@ namespace Ixlelin.UserPanel
             if (_ZZBTNS.BTNS != null)
             {
             }
-            ZZBTNS _ZZBTNS3 = new ZZBTNS();
+            ZZBTNS _PrintBTNS = new ZZBTNS();
 
-            _ZZBTNS3.BTNS_CODE = "ADVANCE;UID08022A";
-            _ZZBTNS3.UID_CODE = UID_CODE;
-            _ZZBTNS3.BTN_CLASS_CODE = "PRINT";
-            _ZZBTNS3.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
-            _ZZBTNS3.Trans = Trans;
-            _ZZBTNS3.DATA_STATUS_CODE = _UID08022AEntity.DATA_STATUS_CODE;
-            _ZZBTNS3.Process();
-            if (_ZZBTNS3.BTNS != null)
+            _PrintBTNS.BTNS_CODE = "ADVANCE;UID08022A";
+            _PrintBTNS.UID_CODE = UID_CODE;
+            _PrintBTNS.BTN_CLASS_CODE = "PRINT";
+            _PrintBTNS.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
+            _PrintBTNS.Trans = Trans;
+            _PrintBTNS.DATA_STATUS_CODE = _UID08022AEntity.DATA_STATUS_CODE;
+            _PrintBTNS.Process();
+            if (_PrintBTNS.BTNS != null)
             {
             }
             oWindow.AddToolBar(objWebBTNS);
@@ -850,16 +850,16 @@ namespace Ixlelin.UserPanel
                     // This builds the any-column list. Each key gets a leading semicolon, so the
                     // result is ";GRNHDTM.REC_NO;GRNHDTM.COMP_CODE;...;GRNHDTM.GRN_ODTP_RMKS". It
                     // repeats the option keys added in OnInit, minus the any-column entry.
-                    string _Q_L_F = "";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.REC_NO";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.COMP_CODE";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.ODTP_STATUS";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.TRANS_CODE";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.WH_CODE";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.ODTP_CODE";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.VEN_CODE";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.REFX_NO";
-                    _Q_L_F = _Q_L_F + ";GRNHDTM.GRN_ODTP_RMKS";
+                    string cAnyColumn = "";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.REC_NO";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.COMP_CODE";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.ODTP_STATUS";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.TRANS_CODE";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.WH_CODE";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.ODTP_CODE";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.VEN_CODE";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.REFX_NO";
+                    cAnyColumn = cAnyColumn + ";GRNHDTM.GRN_ODTP_RMKS";
                     ZZTrace.Error(ZFILE_NAME, "lookup_xxxxxx" + _WebOption.Text);
                     // An option text holding a semicolon is already a column list and is searched
                     // in any-column mode as given.
@@ -869,7 +869,7 @@ namespace Ixlelin.UserPanel
                     }
                     else if (_WebOption.Text == "ZZLOOKUP_ANY_COLUMN")
                     {
-                        _WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", _Q_L_F, _WebLookup.Text);
+                        _WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", cAnyColumn, _WebLookup.Text);
                     }
                     else
                     {
